@@ -5,7 +5,7 @@ using UnityEngine;
 namespace QuaroRio.Application.Entities
 {
     /// <summary>
-    /// Base for scene objects; subscribes to the beat events for as long as it lives.
+    /// Base for scene objects; subscribes to the beat events while it is created.
     /// </summary>
     public class Entity : Node
     {
@@ -16,10 +16,6 @@ namespace QuaroRio.Application.Entities
         {
             base.OnStart();
             this.controller = Controller.Instance;
-            // Subscribing in OnStart and unsubscribing in OnDestroy must stay paired, or pooled
-            // objects collect duplicate handlers.
-            EventManager.beat += OnBeat;
-            EventManager.subBeat += OnSubBeat;
         }
         protected override void OnDestroy()
         {
@@ -31,6 +27,10 @@ namespace QuaroRio.Application.Entities
         {
             base.OnCreate();
             this.controller = Controller.Instance;
+            // Subscribing in OnCreate and unsubscribing in OnDestroy stay paired, so each use of a
+            // pooled object subscribes once and each recycle unsubscribes.
+            EventManager.beat += OnBeat;
+            EventManager.subBeat += OnSubBeat;
         }
         protected virtual void OnBeat(Beat beat) { }
         protected virtual void OnSubBeat(Beat beat, int count) { }

@@ -1,0 +1,4 @@
+namespace QuaroRio.Config
+{
+    public enum BeatType { SCALE_Y, SCALE_X, SCALE_XY }
+}

@@ -1,0 +1,12 @@
+namespace QuaroRio.Application.Level
+{
+    public class Beat
+    {
+        public int number;
+
+        public Beat(int number)
+        {
+            this.number = number;
+        }
+    }
+}

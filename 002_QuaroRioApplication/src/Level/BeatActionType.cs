@@ -1,0 +1,4 @@
+namespace QuaroRio.Application.Level
+{
+    public enum BeatActionType { NONE, ROTATION, SCALEY }
+}

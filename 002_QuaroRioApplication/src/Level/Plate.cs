@@ -1,0 +1,7 @@
+namespace QuaroRio.Application.Level
+{
+    public class Plate : Node
+    {
+        public Node finishLine;
+    }
+}

@@ -1,0 +1,10 @@
+namespace QuaroRio.Application.Screens
+{
+    public partial class Promotion
+    {
+        [System.Serializable]
+        public struct Texts
+        {
+        }
+    }
+}

@@ -68,6 +68,7 @@ public class Scene
         object screens = controller.screens;
         Fill(controller, screens, null);
         controller.screens = (Controller.Screens)screens;
+        controller.screens.more.buttons.close.SetInteractions(false);
         object popups = controller.popups;
         Fill(controller, popups, null);
         controller.popups = (Controller.Popups)popups;
@@ -163,7 +164,7 @@ public class Scene
             Pool pool = Make("pool." + prefab.name, controller.transform, true).AddComponent<Pool>();
             typeof(Pool).GetField("reference", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(pool, prefab);
             group.decorations.Add(pool);
-            pools[prefab.name] = pool;
+            pools.TryAdd(prefab.name, pool);
         }
         return group;
     }

@@ -13,8 +13,6 @@ using Xunit;
 
 public class GameTests : SceneTest
 {
-    private const string Finish = "finish 0 0.35 60";
-
     private static string Run(string prefs, string level, string commands)
     {
         ProcessStartInfo start = new ProcessStartInfo("dotnet", $"\"{Path.Combine(AppContext.BaseDirectory, "example.dll")}\" \"{level}\"")
@@ -58,7 +56,7 @@ public class GameTests : SceneTest
     {
         string prefs = Path.GetTempFileName();
         string level = Path.GetTempFileName();
-        File.WriteAllText(level, Finish);
+        File.WriteAllText(level, "finish 0 0.35 60");
 
         string[] first = Run(prefs, level, "tap promotion.OnClose\nwait 1.2\n").Split('\n');
         Assert.StartsWith("PROMOTION p=NONE screens=[promotion]", first[0]);
@@ -92,7 +90,7 @@ public class GameTests : SceneTest
     [Fact]
     public void PlayMovesCameraAndBallTogetherAndBuildsAndRecyclesTheLevelAhead()
     {
-        LaunchToMenu("floor 0 0 -30", "decoration 1.5 0.5 5", "decoration 1.5 0.5 40", Finish);
+        LaunchToMenu("floor 0 0 -30", "decoration 1.5 0.5 5", "decoration 1.5 0.5 40");
         Prepare prepare = controller.screens.prepare;
         Do("tap menu.OnStart", "wait 0.1");
         Assert.Equal(1, Node_Color.GetColor(prepare.tutorial).a, 2);
@@ -120,7 +118,7 @@ public class GameTests : SceneTest
     [Fact]
     public void TheGeneratorGrowsItsPoolReusesRecycledNodesAndClearsThemOnReset()
     {
-        LaunchToGame("decoration 1.5 0.5 1", "decoration -1.5 0.5 2", "decoration 1.5 0.5 40", Finish);
+        LaunchToGame("decoration 1.5 0.5 1", "decoration -1.5 0.5 2", "decoration 1.5 0.5 40");
         Pool pool = scene.pools["decoration"];
         Assert.Equal(2, pool.GetElements().Count);
 
@@ -136,7 +134,7 @@ public class GameTests : SceneTest
     [Fact]
     public void ObstaclesAndGroupsPulseOnTheBeatAlsoWhenTakenAgainFromThePool()
     {
-        LaunchToMenu("decoration 1.5 0.5 5", "group 0 1 8 isGroup=true", Finish);
+        LaunchToMenu("decoration 1.5 0.5 5", "group 0 1 8 isGroup=true");
         Element decoration = At("decoration", 5);
         DecorationGroup group = (DecorationGroup)At("group", 8);
         Assert.True(Changes(() => decoration.GetScaleY()));
@@ -152,7 +150,7 @@ public class GameTests : SceneTest
     [Fact]
     public void AnEnemyInThePathLosesAndShattersTheBallAndEachTipShowsOncePerInstall()
     {
-        LaunchToGame("decoration 0 0.5 3 decorationType=1 modeId=2 partId=5", Finish);
+        LaunchToGame("decoration 0 0.5 3 decorationType=1 modeId=2 partId=5");
         Character character = controller.character;
         Game game = controller.screens.game;
         RunUntil(() => controller.state == Controller.State.LOSE, 5);
@@ -190,7 +188,7 @@ public class GameTests : SceneTest
     [Fact]
     public void ReviveTurnsNearObstaclesFriendlyAndPushesTheNearestAway()
     {
-        LaunchToGame("decoration 1.5 0.5 1.5 decorationType=1", "decoration 1.5 0.5 3.5 decorationType=1", "decoration 1.5 0.5 9 decorationType=1", Finish);
+        LaunchToGame("decoration 1.5 0.5 1.5 decorationType=1", "decoration 1.5 0.5 3.5 decorationType=1", "decoration 1.5 0.5 9 decorationType=1");
         Element near = At("decoration", 1.5f);
         Element middle = At("decoration", 3.5f);
         Element far = At("decoration", 9);
@@ -207,7 +205,7 @@ public class GameTests : SceneTest
     [Fact]
     public void PauseStopsCameraBallTweensAndBeatsAndResumeGoesOn()
     {
-        LaunchToGame("decoration 1.5 0.5 5", Finish);
+        LaunchToGame("decoration 1.5 0.5 5");
         Element decoration = At("decoration", 5);
         Assert.True(Changes(() => decoration.GetScaleY()));
         Do("tap game.OnPause");
@@ -230,7 +228,7 @@ public class GameTests : SceneTest
     public void DecorationTypesSetLayerAndColourAndTypeTwoTakesEitherAtEvenOdds()
     {
         LaunchToMenu(new[] { "decoration 1.5 0.5 2", "decoration -1.5 0.5 2 decorationType=1" }
-            .Concat(Enumerable.Repeat("decoration 1.5 0.5 3 decorationType=2", 20)).Append(Finish).ToArray());
+            .Concat(Enumerable.Repeat("decoration 1.5 0.5 3 decorationType=2", 20)).ToArray());
         Element friend = At("decoration", 2);
         Element enemy = (Element)scene.pools["decoration"].Element(1);
 
@@ -244,7 +242,7 @@ public class GameTests : SceneTest
     [Fact]
     public void CoinsBobAndSpin()
     {
-        LaunchToMenu("coin 0 1 5", Finish);
+        LaunchToMenu("coin 0 1 5");
         Element coin = At("coin", 5);
         Do("wait 0.48");
         Assert.InRange(coin.transform.position.y, 1.28f, 1.31f);
@@ -256,7 +254,7 @@ public class GameTests : SceneTest
     [Fact]
     public void AMovingDecorationTurnsAtItsRangeOrPastThreeAndFreezesWhenTheBallHitsIt()
     {
-        LaunchToGame("motion 0 0.5 8 velocity=3,0,0 move=0.5,0,0 rotate=0,1,0", "motion 2.9 0.5 9 velocity=3,0,0 move=10,0,0", Finish);
+        LaunchToGame("motion 0 0.5 8 velocity=3,0,0 move=0.5,0,0 rotate=0,1,0", "motion 2.9 0.5 9 velocity=3,0,0 move=10,0,0");
         DecorationMotion patrol = (DecorationMotion)At("motion", 8);
         DecorationMotion edge = (DecorationMotion)At("motion", 9);
         float most = 0, edgeMost = 0;
@@ -276,7 +274,7 @@ public class GameTests : SceneTest
     [Fact]
     public void AGroupFillsItsSlotsOneAfterAnotherByTheShapeRules()
     {
-        LaunchToMenu("group 0 1 6 isGroup=true scale=2,2,2", "group 0 1 8 decorationSubIndex=3", Finish);
+        LaunchToMenu("group 0 1 6 isGroup=true scale=2,2,2", "group 0 1 8 decorationSubIndex=3");
         DecorationGroup grouped = (DecorationGroup)At("group", 6);
         DecorationGroup loose = (DecorationGroup)At("group", 8);
         Pool[] shapes = controller.elements.decorationSkin[0].decorationGroups[2].decorations.ToArray();
@@ -302,7 +300,7 @@ public class GameTests : SceneTest
     [Fact]
     public void AWheelParticleShowsASpriteFromItsList()
     {
-        Launch(Finish);
+        Launch();
         WheelParticle particle = new GameObject("wheel").AddComponent<WheelParticle>();
         particle.gameObject.AddComponent<SpriteRenderer>();
         particle.sprites = new System.Collections.Generic.List<Sprite> { new Sprite(), new Sprite() };

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using QuaroRio;
 using QuaroRio.Application;
 using QuaroRio.Platform;
@@ -30,9 +31,10 @@ public abstract class SceneTest
         get { return scene.controller; }
     }
 
+    // The level's own finish line, if it has one, comes after the default and replaces it.
     protected void Launch(params string[] level)
     {
-        scene = new Scene(level);
+        scene = new Scene(new[] { "finish 0 0.35 60" }.Concat(level));
     }
 
     // A promotion was shown a moment ago, so the launch goes straight to the menu.

@@ -25,10 +25,5 @@ namespace UnityEngine
         {
             return new Color(from.r + (to.r - from.r) * t, from.g + (to.g - from.g) * t, from.b + (to.b - from.b) * t, from.a + (to.a - from.a) * t);
         }
-
-        public override string ToString()
-        {
-            return $"RGBA({r:0.000}, {g:0.000}, {b:0.000}, {a:0.000})";
-        }
     }
 }

@@ -7,8 +7,6 @@ namespace UnityEngine
         {
             switch (name)
             {
-                case "Default":
-                    return 0;
                 case "FRIEND":
                     return 8;
                 case "ENEMY":

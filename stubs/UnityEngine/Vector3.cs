@@ -73,10 +73,5 @@ namespace UnityEngine
         {
             return x.GetHashCode() ^ y.GetHashCode() ^ z.GetHashCode();
         }
-
-        public override string ToString()
-        {
-            return $"({x:0.00}, {y:0.00}, {z:0.00})";
-        }
     }
 }

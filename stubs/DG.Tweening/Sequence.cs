@@ -65,8 +65,14 @@ namespace DG.Tweening
                     {
                         return -1;
                     }
-                    running |= rest < 0;
-                    left = Math.Min(left, rest < 0 ? left : rest);
+                    if (rest < 0)
+                    {
+                        running = true;
+                    }
+                    else
+                    {
+                        left = Math.Min(left, rest);
+                    }
                 }
                 if (running)
                 {

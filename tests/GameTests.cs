@@ -254,9 +254,15 @@ public class GameTests : SceneTest
     [Fact]
     public void AMovingDecorationTurnsAtItsRangeOrPastThreeAndFreezesWhenTheBallHitsIt()
     {
-        LaunchToGame("motion 0 0.5 8 velocity=3,0,0 move=0.5,0,0 rotate=0,1,0", "motion 2.9 0.5 9 velocity=3,0,0 move=10,0,0");
+        LaunchToGame("motion 0 0.5 8 velocity=3,0,0 move=0.5,0,0 rotate=0,1,0", "motion 2.9 0.5 9 velocity=3,0,0 move=10,0,0", "motion -1 0.5 10 velocity=-1,0,0 move=10,0,0");
         DecorationMotion patrol = (DecorationMotion)At("motion", 8);
         DecorationMotion edge = (DecorationMotion)At("motion", 9);
+        DecorationMotion slow = (DecorationMotion)At("motion", 10);
+        float x = slow.GetPosition().x;
+        Time.deltaTime = 0.01f;
+        PlayerLoop.Run(Time.deltaTime);
+        Time.deltaTime = 0.02f;
+        Assert.Equal(0.01f, Mathf.Abs(slow.GetPosition().x - x), 4);
         float most = 0, edgeMost = 0;
         for (int frame = 0; frame < 100; frame++)
         {

@@ -10,8 +10,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test starts as a fresh install: no stored values, a fixed seed, unpaid, and the printed
-/// lines kept.
+/// Each test starts as a fresh install: no stored values, a fixed seed, 0.02 s frames, unpaid,
+/// and the printed lines kept.
 /// </summary>
 public abstract class SceneTest
 {
@@ -22,6 +22,7 @@ public abstract class SceneTest
     {
         PlayerPrefs.DeleteAll();
         UnityEngine.Random.InitState(7);
+        Time.deltaTime = 0.02f;
         Purchases.paid = false;
         Console.SetOut(output);
     }

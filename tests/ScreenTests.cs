@@ -132,12 +132,15 @@ public class ScreenTests : SceneTest
         Launch();
         Assert.Equal(4, controller.screens.promotion.GetIndex());
         Assert.False(controller.screens.promotion.State());
+        Launch();
+        Do("tap controller.ChangeState PROMOTION");
+        Assert.Equal(4, controller.screens.promotion.GetIndex());
 
         Storage.SetInt("promotion.time", Times.Now() - 25 * 3600);
         Storage.SetInt("promotion.index", 7);
         Launch();
         Assert.Equal(1, controller.screens.promotion.GetIndex());
-        Assert.Equal(0, Storage.GetInt("promotion.index"));
+        Assert.Equal(1, Storage.GetInt("promotion.index"));
 
         Storage.SetInt("promotion.time", Times.Now() - 49 * 3600);
         Storage.SetInt("promotion.index", 4);

@@ -54,9 +54,9 @@ namespace QuaroRio.Application.Entities
                 {
                     if (!Mathf.Approximately(node.velocity.x, 0.0f))
                     {
-                        // Movement uses fixedDeltaTime inside LateUpdate, so the step is the same
-                        // each frame whatever the frame rate.
-                        QuaroRio.Node_Position.SetPositionX(this, QuaroRio.Node_Position.GetPositionX(this) + d * Time.fixedDeltaTime * node.velocity.x);
+                        // The step is scaled by the frame time, so the speed is the same whatever
+                        // the frame rate.
+                        QuaroRio.Node_Position.SetPositionX(this, QuaroRio.Node_Position.GetPositionX(this) + d * Time.deltaTime * node.velocity.x);
                         // It turns around when it passes node.move from its start or goes beyond x
                         // = 3 either way.
                         if (Math.Abs(QuaroRio.Node_Position.GetPositionX(this) - orgPosition.x) > node.move.x || Math.Abs(QuaroRio.Node_Position.GetPositionX(this)) > 3.0f)
@@ -69,7 +69,7 @@ namespace QuaroRio.Application.Entities
                     }
                     if (!Mathf.Approximately(node.velocity.z, 0.0f))
                     {
-                        QuaroRio.Node_Position.SetPositionZ(this, QuaroRio.Node_Position.GetPositionZ(this) + d * Time.fixedDeltaTime * node.velocity.z);
+                        QuaroRio.Node_Position.SetPositionZ(this, QuaroRio.Node_Position.GetPositionZ(this) + d * Time.deltaTime * node.velocity.z);
 
                         if (Math.Abs(QuaroRio.Node_Position.GetPositionZ(this) - orgPosition.z) > node.move.z)
                         {

@@ -109,13 +109,11 @@ namespace QuaroRio.Application.Entities
                         Node_Position.SetPosition(this, lastRecordedPosisiton);
                         return;
                     }
-                    // This holds a local position but is restored as a world position above, so
-                    // the two agree only for unparented objects.
-                    lastRecordedPosisiton = transform.localPosition;
+                    lastRecordedPosisiton = transform.position;
                     if (recordedPositions.Count == 0)
                     {
                         recordedPositions.Add(transform.localPosition);
-                        lastRecordedPosisiton = transform.localPosition;
+                        lastRecordedPosisiton = transform.position;
                         return;
                     }
                     if (!Mathf.Approximately(transform.localPosition.x, recordedPositions[recordedPositions.Count - 1].x) ||

@@ -62,6 +62,7 @@ namespace QuaroRio.Application.Screens
 
             texts.complete.Destroy();
             guide.Destroy();
+            guide2.Destroy();
         }
 
         public override bool CustomShow(){

@@ -49,6 +49,7 @@ namespace QuaroRio.Application.Screens
 
             // Once 24 hours have passed the promotion moves to the next entry; after 48 hours it
             // starts over at 1. Either way the timestamp is reset.
+            index = Storage.GetInt("promotion.index");
             if (Times.HoursElapsedSince("promotion.time", 24)){
                 if (Times.HoursElapsedSince("promotion.time", 48)){
                     Storage.SetInt("promotion.time", Times.Now());
@@ -59,11 +60,11 @@ namespace QuaroRio.Application.Screens
                 }
 
                 // The index cycles through 1 to 7. For example, a stored 7 becomes 8, which wraps
-                // to 1, and 0 is stored.
+                // to 1, and 1 is stored.
                 if (index >= 8){
                     index = 1;
 
-                    Storage.SetInt("promotion.index", 0);
+                    Storage.SetInt("promotion.index", 1);
                     Storage.Save();
                 }else{
                     Storage.SetInt("promotion.index", index);
@@ -127,7 +128,7 @@ namespace QuaroRio.Application.Screens
                 }),
 
                 background.Sequence(new []{
-                    background.Move(1, 0, controller.GetHeight() + 400, 0).SetEase(Ease.OutElastic, 0, 0.6f),
+                    background.Move(1, 0, -(controller.GetHeight() + 400), 0).SetEase(Ease.OutElastic, 0, 0.6f),
                     background.Finish(()=>{
                         Destroy();
                         OnHide();

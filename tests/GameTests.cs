@@ -298,7 +298,7 @@ public class GameTests : SceneTest
         Assert.Equal(1, shapes[3].Element(0).components.rigidBody.mass);
 
         int before = shapes[1].Count();
-        grouped.BuildChildl(5);
+        grouped.BuildChildren(5);
         Do("wait 0.1");
         Assert.Equal(before + 8, shapes[1].Count());
     }

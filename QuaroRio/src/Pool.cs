@@ -56,14 +56,14 @@ namespace QuaroRio
         public void CreateElement()
         {
             GameObject temp = Instantiate(reference, Vector3.zero, Quaternion.identity);
-            Node var = temp.GetComponent<Node>();
+            Node node = temp.GetComponent<Node>();
 
-            elements.Add(var);
+            elements.Add(node);
             // Capacity has not been incremented yet, so it equals this node's position in the
             // list.
-            Node_Pool.SetPoolIndex(var, parameters.capacity);
-            var.states.pool = true;
-            var.pool = this;
+            Node_Pool.SetPoolIndex(node, parameters.capacity);
+            node.states.pool = true;
+            node.pool = this;
 
             parameters.capacity++;
         }

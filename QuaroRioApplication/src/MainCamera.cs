@@ -28,7 +28,7 @@ public class MainCamera : QuaroRio.Application.Entities.Entity
         this.Reset();
         QuaroRio.Node_Position.SetPositionX(this.controller.character, 0);
     }
-    public Vector3 ConvertToSceen(Vector3 v)
+    public Vector3 ConvertToScreen(Vector3 v)
     {
         return camera.WorldToScreenPoint(v);
     }
@@ -49,7 +49,7 @@ public class MainCamera : QuaroRio.Application.Entities.Entity
     public void OnGame()
     {
     }
-    public void OnRevice()
+    public void OnRevive()
     {
         this.Reset();
     }

@@ -95,14 +95,14 @@ namespace QuaroRio.Application.Entities
                                     Sequence(this.ScaleBy(0.15f, scaleX, 0, 0), this.Scale(Mathf.Abs(x) * 1, orgScale.x, orgScale.y, orgScale.z));
                                     break;
                                 case BeatType.SCALE_XY:
-                                    float _scaleX = Math.Random(orgScale.x / 2, orgScale.x);
-                                    var _x = (this.GetScaleX() + _scaleX) - orgScale.x;
-                                    if ((this.GetScaleX() + _scaleX) > orgScale.x * 1.5f)
+                                    float scaleXY = Math.Random(orgScale.x / 2, orgScale.x);
+                                    var xy = (this.GetScaleX() + scaleXY) - orgScale.x;
+                                    if ((this.GetScaleX() + scaleXY) > orgScale.x * 1.5f)
                                     {
-                                        _scaleX = (orgScale.x * 1.5f) - this.GetScaleX();
-                                        _x /= 2;
+                                        scaleXY = (orgScale.x * 1.5f) - this.GetScaleX();
+                                        xy /= 2;
                                     }
-                                    Sequence(this.ScaleBy(0.15f, _scaleX, _scaleX, 0), this.Scale(Mathf.Abs(_x) * 1, orgScale.x, orgScale.y, orgScale.z));
+                                    Sequence(this.ScaleBy(0.15f, scaleXY, scaleXY, 0), this.Scale(Mathf.Abs(xy) * 1, orgScale.x, orgScale.y, orgScale.z));
                                     break;
                             }
                         }

@@ -13,22 +13,22 @@ namespace QuaroRio.Application.Entities
     public class DecorationGroup : Element
     {
         public BeatActionType beatActionType;
-        private Transform[] childs;
+        private Transform[] children;
 
         /// <summary>
         /// Rotation direction, +1 or -1.
         /// </summary>
         int d = 1;
 
-        int[] shapIndex = { 1, 2, 3, 4, 5, 6, 7, 8 };
+        int[] shapeIndexes = { 1, 2, 3, 4, 5, 6, 7, 8 };
 
         protected override void OnStart()
         {
             base.OnStart();
-            childs = new Transform[transform.childCount];
-            for (int i = 0; i < childs.Length; i++)
+            children = new Transform[transform.childCount];
+            for (int i = 0; i < children.Length; i++)
             {
-                childs[i] = transform.GetChild(i);
+                children[i] = transform.GetChild(i);
             }
         }
         /// <summary>
@@ -68,18 +68,18 @@ namespace QuaroRio.Application.Entities
             element.orgScale = element.transform.localScale;
             element.UpdateData(node);
         }
-        public void BuildChildl(int randomIndex)
+        public void BuildChildren(int randomIndex)
         {
-            if (shapIndex.Length > 0)
+            if (shapeIndexes.Length > 0)
             {
                 // When the x and y scales are equal, only shapes 1, 2, 3 and 8 are allowed; any
                 // other index falls back to 1.
                 if (node.scale != Vector3.zero && Mathf.Approximately(node.scale.y, node.scale.x))
                 {
-                    shapIndex = new int[] { 1, 2, 3, 8 };
+                    shapeIndexes = new int[] { 1, 2, 3, 8 };
                 }
                 int decorationSubIndex = randomIndex;
-                if (Array.IndexOf(shapIndex, randomIndex) <= -1)
+                if (Array.IndexOf(shapeIndexes, randomIndex) <= -1)
                 {
                     decorationSubIndex = 1;
                 }
@@ -91,7 +91,7 @@ namespace QuaroRio.Application.Entities
                 }
                 var pool = controller.elements.decorationSkin[0].decorationGroups[2].decorations[decorationSubIndex];
                 int i = 0;
-                foreach (var child in childs)
+                foreach (var child in children)
                 {
                     // The index is pre-incremented, so the first child waits 0.01 seconds, not
                     // zero.

@@ -134,11 +134,11 @@ namespace QuaroRio.Application.Entities
             base.LateUpdate();
             if (controller.state != Controller.State.MENU)
             {
-                var y = QuaroRio.Node_Position.GetPositionZ(controller.cameras.main) - transform.position.z;
+                var z = QuaroRio.Node_Position.GetPositionZ(controller.cameras.main) - transform.position.z;
                 var x = QuaroRio.Node_Position.GetPositionX(controller.cameras.main) - transform.position.x;
                 // Recycled once it is 4 units behind the camera, below y -10, or more than 10
                 // units to the side.
-                if (y > 4.0f || QuaroRio.Node_Position.GetPositionY(this) < -10.0f || Math.Abs(x) > 10.0f)
+                if (z > 4.0f || QuaroRio.Node_Position.GetPositionY(this) < -10.0f || Math.Abs(x) > 10.0f)
                 {
                     Destroy();
                 }

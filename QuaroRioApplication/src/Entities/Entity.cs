@@ -58,7 +58,7 @@ namespace QuaroRio.Application.Entities
         }
 
         private List<Vector3> recordedPositions = new List<Vector3>();
-        private Vector3 lastRecordedPosisiton;
+        private Vector3 lastRecordedPosition;
         public virtual void UpdateColor(string color)
         {
             Node_Color.SetColor(this, color);
@@ -105,15 +105,15 @@ namespace QuaroRio.Application.Entities
                     {
                         components.rigidBody.velocity = Vector3.zero;
                         components.rigidBody.angularVelocity = Vector3.zero;
-                        components.rigidBody.transform.position = lastRecordedPosisiton;
-                        Node_Position.SetPosition(this, lastRecordedPosisiton);
+                        components.rigidBody.transform.position = lastRecordedPosition;
+                        Node_Position.SetPosition(this, lastRecordedPosition);
                         return;
                     }
-                    lastRecordedPosisiton = transform.position;
+                    lastRecordedPosition = transform.position;
                     if (recordedPositions.Count == 0)
                     {
                         recordedPositions.Add(transform.localPosition);
-                        lastRecordedPosisiton = transform.position;
+                        lastRecordedPosition = transform.position;
                         return;
                     }
                     if (!Mathf.Approximately(transform.localPosition.x, recordedPositions[recordedPositions.Count - 1].x) ||

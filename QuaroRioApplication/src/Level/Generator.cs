@@ -76,7 +76,7 @@ namespace QuaroRio.Application.Level
             }
             if (node is DecorationGroup group)
             {
-                group.BuildChildl(Random.Range(1, 9));
+                group.BuildChildren(Random.Range(1, 9));
             }
         }
     }

@@ -90,10 +90,10 @@ namespace QuaroRio.Application.Screens
                     decoration.UpdateLayer(LayerMask.NameToLayer("FRIEND"));
                     decoration.UpdateColor(controller.environment.GetColorSkin().ball);
 
-                    Rigidbody rbo = hitCollider.GetComponent<Node>().GetParent().GetComponent<Rigidbody>();
+                    Rigidbody rigidBody = hitCollider.GetComponent<Node>().GetParent().GetComponent<Rigidbody>();
 
-                    if (rbo != null){
-                        rbo.AddExplosionForce(1000f, controller.character.GetPosition(), 2.5f);
+                    if (rigidBody != null){
+                        rigidBody.AddExplosionForce(1000f, controller.character.GetPosition(), 2.5f);
                     }
 
                 }

@@ -55,8 +55,7 @@ namespace QuaroRio
 
         public void CreateElement()
         {
-            GameObject temp = Instantiate(reference, Vector3.zero, Quaternion.identity);
-            Node node = temp.GetComponent<Node>();
+            Node node = Instantiate(reference, Vector3.zero, Quaternion.identity).GetComponent<Node>();
 
             elements.Add(node);
             // Capacity has not been incremented yet, so it equals this node's position in the

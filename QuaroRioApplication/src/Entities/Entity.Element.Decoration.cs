@@ -82,7 +82,7 @@ namespace QuaroRio.Application.Entities
                                     }
                                     // The time to return equals the overshoot past the original
                                     // size in seconds, so larger pulses settle more slowly.
-                                    Sequence(this.ScaleBy(0.15f, 0, scaleY, 0), this.Scale(Mathf.Abs(y) * 1, orgScale.x, orgScale.y, orgScale.z));
+                                    Sequence(this.ScaleBy(0.15f, 0, scaleY, 0), this.Scale(Mathf.Abs(y), orgScale.x, orgScale.y, orgScale.z));
                                     break;
                                 case BeatType.SCALE_X:
                                     float scaleX = Math.Random(orgScale.x / 2, orgScale.x);
@@ -92,7 +92,7 @@ namespace QuaroRio.Application.Entities
                                         scaleX = (orgScale.x * 1.5f) - this.GetScaleX();
                                         x /= 2;
                                     }
-                                    Sequence(this.ScaleBy(0.15f, scaleX, 0, 0), this.Scale(Mathf.Abs(x) * 1, orgScale.x, orgScale.y, orgScale.z));
+                                    Sequence(this.ScaleBy(0.15f, scaleX, 0, 0), this.Scale(Mathf.Abs(x), orgScale.x, orgScale.y, orgScale.z));
                                     break;
                                 case BeatType.SCALE_XY:
                                     float scaleXY = Math.Random(orgScale.x / 2, orgScale.x);
@@ -102,7 +102,7 @@ namespace QuaroRio.Application.Entities
                                         scaleXY = (orgScale.x * 1.5f) - this.GetScaleX();
                                         xy /= 2;
                                     }
-                                    Sequence(this.ScaleBy(0.15f, scaleXY, scaleXY, 0), this.Scale(Mathf.Abs(xy) * 1, orgScale.x, orgScale.y, orgScale.z));
+                                    Sequence(this.ScaleBy(0.15f, scaleXY, scaleXY, 0), this.Scale(Mathf.Abs(xy), orgScale.x, orgScale.y, orgScale.z));
                                     break;
                             }
                         }

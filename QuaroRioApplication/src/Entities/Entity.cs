@@ -42,7 +42,7 @@ namespace QuaroRio.Application.Entities
             {
                 Node child = transform.GetChild(i).GetComponent<Node>();
                 
-                if (child!= null && child!=null)
+                if (child != null)
                 {
                     if (child.components.meshRenderer!=null )
                     {

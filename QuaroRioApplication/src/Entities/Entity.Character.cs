@@ -80,9 +80,7 @@ namespace QuaroRio.Application.Entities
         }
         protected void OnCollisionEnter(Collision collision)
         {
-            // Layer 9 is tested by number, so the ENEMY layer has to stay at that index for a hit
-            // to count.
-            if (controller.state == Controller.State.GAME && collision.gameObject.layer == 9)
+            if (controller.state == Controller.State.GAME && collision.gameObject.layer == LayerMask.NameToLayer("ENEMY"))
             {
                 // Assumes every layer-9 collider carries a Decoration; a body without one fails
                 // here before the state changes.

@@ -74,15 +74,15 @@ namespace QuaroRio.Application.Screens
         }
 
         /// <summary>
-        /// Within a 5 unit radius of the character, objects on layers 8 or 9 switch to the FRIEND
-        /// layer, take the ball skin color and are pushed away from the character.
+        /// Within a 5 unit radius of the character, objects on the FRIEND or ENEMY layer switch to
+        /// the FRIEND layer, take the ball skin color and are pushed away from the character.
         /// </summary>
         public void OnRevive(){
             Collider[] hitColliders = Physics.OverlapSphere(controller.character.GetPosition(), 5f);
 
             foreach(var hitCollider in hitColliders)
             {
-                if (hitCollider.gameObject.layer == 8 || hitCollider.gameObject.layer == 9)
+                if (hitCollider.gameObject.layer == LayerMask.NameToLayer("FRIEND") || hitCollider.gameObject.layer == LayerMask.NameToLayer("ENEMY"))
                 {
                     // Assumes every collider on those layers has a Node whose parent carries a
                     // Decoration.

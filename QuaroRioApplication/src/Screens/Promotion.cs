@@ -56,7 +56,7 @@ namespace QuaroRio.Application.Screens
                     index = 1;
                 }else{
                     Storage.SetInt("promotion.time", Times.Now());
-                    index = Storage.GetInt("promotion.index") + 1;
+                    index++;
                 }
 
                 // The index cycles through 1 to 7. For example, a stored 7 becomes 8, which wraps
